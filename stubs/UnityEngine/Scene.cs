@@ -102,7 +102,7 @@ namespace UnityEngine
                 }
                 return clone;
             }).ToList();
-            ((Transform)map[transform]).children = transform.children.Select(child => child.gameObject.Clone(map).transform).ToList();
+            ((Transform)map[transform]).children = transform.children.Select(child => (Transform)map[child.gameObject.Clone(map).transform]).ToList();
             return copy;
         }
     }
