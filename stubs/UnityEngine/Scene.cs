@@ -243,7 +243,8 @@ namespace UnityEngine
         {
             if (!Guard(routine.body.MoveNext))
                 return false;
-            routine.resumeAt = Time.time + (routine.body.Current is WaitForSeconds wait ? wait.seconds : 0f);
+            // The frame nearest its time, and never this one.
+            routine.resumeAt = Time.time + (routine.body.Current is WaitForSeconds wait ? Math.Max(wait.seconds, step) : step) - step / 2f;
             return true;
         }
 
