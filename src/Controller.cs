@@ -153,7 +153,7 @@ public class Controller : MonoBehaviour
 
 			// Once past the last level, shows the win text and stops without saving or dealing new
 			// tiles.
-			if (levelLevels >= gamesLevels.Length) {
+			if (levelLevels > gamesLevels.Length) {
 				win.Play ();
 				winText.SetActive (true);
 				yield return new WaitForSeconds (levelDisplayTime);
