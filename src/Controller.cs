@@ -137,6 +137,7 @@ public class Controller : MonoBehaviour
 	public IEnumerator GameWin()
 	{
 		win.Play ();
+		StartCoroutine (DisplayLevel ());
 		yield return new WaitForSeconds (levelDisplayTime);
 
 		if (mode == "random") {
