@@ -43,6 +43,12 @@ public class OperationAddition : MonoBehaviour {
         thirdBody = null;
         fourthBody = null;
         numbers = GameObject.Find("Numbers");
+        // A colour saved on the colour scheme screen, under the operation's first three letters.
+        string key = operation.Substring(0, 3);
+        if (PlayerPrefs.HasKey(key + "_r"))
+        {
+            GetComponent<SpriteRenderer>().color = new Color(PlayerPrefs.GetFloat(key + "_r"), PlayerPrefs.GetFloat(key + "_g"), PlayerPrefs.GetFloat(key + "_b"), 1f);
+        }
         
 	}
 
