@@ -62,9 +62,9 @@ public static class Scene
             manager.controller = controllerObject;
             button.AddComponent<Button>().onClick.AddListener(manager.Level);
         }
-        LevelGetter getter = Button(showLevels, "Play", null).AddComponent<LevelGetter>();
+        LevelGetter getter = Child(showLevels, "Play").AddComponent<LevelGetter>();
         getter.controller = controllerObject;
-        getter.GetComponent<Button>().onClick.AddListener(getter.Level1);
+        getter.gameObject.AddComponent<Button>().onClick.AddListener(getter.Level1);
         Button(showLevels, "Back", Back);
 
         GameObject colorScheme = new GameObject("ColorScheme");
@@ -136,14 +136,7 @@ public static class Scene
 
     static Text Label(GameObject parent, string name) => Child(parent, name).AddComponent<Text>();
 
-    static GameObject Button(GameObject parent, string name, UnityAction onClick)
-    {
-        GameObject button = Child(parent, name);
-        Button component = button.AddComponent<Button>();
-        if (onClick != null)
-            component.onClick.AddListener(onClick);
-        return button;
-    }
+    static void Button(GameObject parent, string name, UnityAction onClick) => Child(parent, name).AddComponent<Button>().onClick.AddListener(onClick);
 
     /// <summary>A tile prefab: a Canvas whose child 0 is the tile; the ten's tile also has Mover.</summary>
     static Canvas Tile(GameObject holder, string name, float moverForce)
