@@ -212,11 +212,7 @@ namespace UnityEngine
         {
             frames++;
             List<MonoBehaviour> live = behaviours.Where(b => b.gameObject.activeInHierarchy).ToList();
-            foreach (MonoBehaviour behaviour in live.Where(b => !b.awoken))
-            {
-                behaviour.awoken = true;
-                Call(behaviour, "Awake");
-            }
+            Send(live, "Awake", b => !b.awoken && (b.awoken = true));
             Send(live, "Start", b => !b.started && (b.started = true));
             Send(live, "Update", b => b.started);
             foreach (Routine routine in routines.ToList())
