@@ -60,7 +60,7 @@ public class OperationAddition : MonoBehaviour {
     {
         // Counted when the coroutine starts, not when it finishes, so a queued pair starting early
         // still takes the next number.
-        operationCounter++;
+        int operationNumber = ++operationCounter;
         yield return new WaitForSeconds(seperationTime);
 
         Vector2 difference = firstBody.position - secondBody.position;
@@ -147,7 +147,7 @@ public class OperationAddition : MonoBehaviour {
 
         Canvas newTileCanvas;
         // The ten prefab is only used when ten is reached on the third operation.
-        if(operationCounter == 3 && thirdValue == 10)
+        if(operationNumber == 3 && thirdValue == 10)
         {
             newTileCanvas = Instantiate(tenCanvas, new Vector2(0f, 0f), Quaternion.identity) as Canvas;
         }
@@ -219,7 +219,7 @@ public class OperationAddition : MonoBehaviour {
                 newTile.GetComponent<Rigidbody2D>().AddForce(new Vector2(0f, 2f * throwForce));
                 break;
         }
-        if(operationCounter == 3)
+        if(operationNumber == 3)
         {
             
             if(thirdValue == 10)
@@ -329,6 +329,7 @@ public class OperationAddition : MonoBehaviour {
             }
             else
             {
+                thirdBody = null;
                 //return early
                 return;
             }
@@ -349,6 +350,7 @@ public class OperationAddition : MonoBehaviour {
             }
             else
             {
+                fourthBody = null;
                 //return early
                 return;
             }

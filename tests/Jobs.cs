@@ -107,7 +107,12 @@ public class Jobs : Game
     {
         PlayerPrefs.SetInt("levelRandom", 22);
         Player.Start();
-        Do("click Random", "flick 1 addition", "flick 2 addition", "wait 1", "flick 1 multiplication");
+        Do("click Random", "flick 1 addition", "flick 2 addition");
+        // A tile already on the square touches it again while the pair combines: it is not queued.
+        GameObject.Find("addition").SendMessage("OnCollisionEnter2D", new Collision2D(Player.Tiles()[0]));
+        Do("wait 1");
+        Assert.Equal(0, GameObject.Find("addition").GetComponent<OperationAddition>().count);
+        Do("flick 1 multiplication");
         string screen = Do("flick 2 multiplication", "wait 1");
         Assert.Contains("tile 1: \"3\" value 3 at -2.71 1, velocity -6 0\n", screen);
         Assert.Contains("tile 2: \"12\" value 12 at 2.67 -1, velocity 6 0\n", screen);
