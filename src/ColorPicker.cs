@@ -94,6 +94,8 @@ public class ColorPicker : MonoBehaviour
     /// </summary>
     public void SetPrefs()
     {
+        // The colour the square shows, so a square left without a new pick keeps its own.
+        col = operation.GetComponent<SpriteRenderer>().color;
         float r = col.r;
         float g = col.g;
         float b = col.b;

@@ -188,9 +188,11 @@ public class Jobs : Game
         Player.Start();
         Do("click Colours");
         Assert.Contains("square addition: colour 0.071 0.899 0.5\n", Do("press 100 310"));
-        Do("click Up");
+        Do("click Up", "click Left");
         Player.Start();
-        Assert.Contains("square addition: colour 0.071 0.899 0.5\n", Do("click Colours"));
+        string screen = Do("click Colours");
+        Assert.Contains("square addition: colour 0.071 0.899 0.5\n", screen);
+        Assert.Contains("square subtraction: colour 0.231 0.831 0.776\n", screen);
         Assert.Contains("square addition: colour 1 0.251 0.204\n", Do("click Reset"));
         Assert.Equal(64f / 255f, PlayerPrefs.GetFloat("add_g"));
     }
