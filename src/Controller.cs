@@ -113,9 +113,9 @@ public class Controller : MonoBehaviour
 
 		// Saved progress and score; a new player starts at level 1 with a score of 5.
 		levelLevels = PlayerPrefs.GetInt ("levelLevels", 1);
-		// Random.Range with int bounds excludes the upper bound, so the first random call gives 1
-		// to Length-1 and the last entry is never picked.
-		levelRandom = PlayerPrefs.GetInt ("levelRandom", Random.Range(1,gamesRandom.Length));
+		// Random.Range with int bounds excludes the upper bound, so Length + 1 lets the first random
+		// call give 1 to Length, the last entry included.
+		levelRandom = PlayerPrefs.GetInt ("levelRandom", Random.Range(1,gamesRandom.Length + 1));
 		score = PlayerPrefs.GetInt ("Score", 5);
 
 		// Needs at least three AudioSources on this object in the order win, lose, click, or
@@ -142,7 +142,7 @@ public class Controller : MonoBehaviour
 
 		if (mode == "random") {
 			score++;
-			levelRandom = Random.Range (1, gamesRandom.Length);
+			levelRandom = Random.Range (1, gamesRandom.Length + 1);
 			PlayerPrefs.SetInt ("levelRandom", levelRandom);
 			scoreText.GetComponent<Text> ().text = ": " + score;
 			hintExplanation.text = "Buy Hint : 1";
@@ -292,6 +292,11 @@ public class Controller : MonoBehaviour
 			
 
 		if (mode == "random") {
+			if (score < 1) {
+				lose.Play ();
+				return;
+			}
+
 			hintExplanation.text = "Buy Hint : 1";
 			current.text = ": " + score;
 		}
