@@ -153,8 +153,9 @@ public class Controller : MonoBehaviour
 			levelLevels++;
 
 			// Once past the last level, shows the win text and stops without saving or dealing new
-			// tiles.
+			// tiles; the last level stays the current one, so Restart deals it again.
 			if (levelLevels > gamesLevels.Length) {
+				levelLevels = gamesLevels.Length;
 				win.Play ();
 				winText.SetActive (true);
 				yield return new WaitForSeconds (levelDisplayTime);

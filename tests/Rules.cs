@@ -61,6 +61,8 @@ public class Rules : Game
         DivideAddMultiply();
         Assert.Contains("shown: Board, Operators, WinText\n", Do("wait 1"));
         Assert.Equal(50, PlayerPrefs.GetInt("levelLevels", 1));
+        Do("click Restart");
+        Assert.Equal("7 3 1 3 ", Tiles);
     }
 
     /// <summary>Plays a board such as 7 3 1 3 as ((7÷3)+1)×3.</summary>
