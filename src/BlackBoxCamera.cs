@@ -5,7 +5,7 @@ public class BlackBoxCamera : MonoBehaviour
     void Awake()
     {
         float targetaspect = 0.5625f; // screen ratio
-        float windowaspect = (float)Screen.width / (float)Screen.height; // actual screen ratio
+        float windowaspect = (float)Screen.width / Screen.height; // actual screen ratio
         float scaleheight = windowaspect / targetaspect; // actual image ratio
 
         Camera camera = GetComponent<Camera>();

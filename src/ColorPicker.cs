@@ -47,7 +47,7 @@ public class ColorPicker : MonoBehaviour
     {
         // RepeatButton returns true on every frame the button is held, so the colour follows the
         // drag.
-        if (GUI.RepeatButton(new Rect(93, 300, ImageWidth, ImageHeight), myTexture2D as Texture))
+        if (GUI.RepeatButton(new Rect(93, 300, ImageWidth, ImageHeight), myTexture2D))
         {
             Vector2 mouse = Event.current.mousePosition;
             // GUI y grows downward and texture y grows upward, hence the negation; offsetx and

@@ -219,7 +219,7 @@ public class Controller : MonoBehaviour
 		} else
 			Debug.Log ("wtf mode not detected");
 		
-		Canvas instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity) as Canvas;
+		Canvas instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
 		instantiateTile.transform.SetParent (numbers.transform);
 		GameObject tile = instantiateTile.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (-1f, 1f);
@@ -230,7 +230,7 @@ public class Controller : MonoBehaviour
 		// Sorting order -10 keeps tiles behind the other sprites.
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity) as Canvas;
+		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
 		instantiateTile.transform.SetParent (numbers.transform);
 		tile = instantiateTile.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (1f, 1f);
@@ -238,7 +238,7 @@ public class Controller : MonoBehaviour
 		tile.GetComponent<FloatValue> ().tileValue = float.Parse(games [levelToUse - 1] [1].ToString ());
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity) as Canvas;
+		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
 		instantiateTile.transform.SetParent (numbers.transform);
 		tile = instantiateTile.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (1f, -1f);
@@ -246,7 +246,7 @@ public class Controller : MonoBehaviour
 		tile.GetComponent<FloatValue> ().tileValue = float.Parse(games [levelToUse - 1] [2].ToString ());
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity) as Canvas;
+		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
 		instantiateTile.transform.SetParent (numbers.transform);
 		tile = instantiateTile.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (-1f, -1f);

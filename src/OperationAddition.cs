@@ -149,11 +149,11 @@ public class OperationAddition : MonoBehaviour {
         // The ten prefab is only used when ten is reached on the third operation.
         if(operationNumber == 3 && thirdValue == 10)
         {
-            newTileCanvas = Instantiate(tenCanvas, new Vector2(0f, 0f), Quaternion.identity) as Canvas;
+            newTileCanvas = Instantiate(tenCanvas, new Vector2(0f, 0f), Quaternion.identity);
         }
         else
         {
-            newTileCanvas = Instantiate(canvas, new Vector2(0f, 0f), Quaternion.identity) as Canvas;
+            newTileCanvas = Instantiate(canvas, new Vector2(0f, 0f), Quaternion.identity);
         }
         
         newTileCanvas.transform.SetParent(numbers.transform);

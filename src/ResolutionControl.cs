@@ -5,7 +5,7 @@ public class ResolutionControl : MonoBehaviour {
 	void Start () {
         // Target width-to-height ratio, for example 3:5.
         float targetaspect = 0.6f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
 
         float scaleheight = windowaspect / targetaspect;
 	}
