@@ -219,9 +219,9 @@ public class Controller : MonoBehaviour
 		} else
 			Debug.Log ("wtf mode not detected");
 		
-		Canvas instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
-		instantiateTile.transform.SetParent (numbers.transform);
-		GameObject tile = instantiateTile.transform.GetChild (0).gameObject;
+		Canvas tileCanvas = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
+		tileCanvas.transform.SetParent (numbers.transform);
+		GameObject tile = tileCanvas.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (-1f, 1f);
 		// levelToUse is one-based, so level 1 reads entry 0; an unknown mode leaves games null and
 		// throws here.
@@ -230,25 +230,25 @@ public class Controller : MonoBehaviour
 		// Sorting order -10 keeps tiles behind the other sprites.
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
-		instantiateTile.transform.SetParent (numbers.transform);
-		tile = instantiateTile.transform.GetChild (0).gameObject;
+		tileCanvas = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
+		tileCanvas.transform.SetParent (numbers.transform);
+		tile = tileCanvas.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (1f, 1f);
 		tile.GetComponent<Text> ().text = games [levelToUse - 1] [1].ToString (); 
 		tile.GetComponent<FloatValue> ().tileValue = float.Parse(games [levelToUse - 1] [1].ToString ());
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
-		instantiateTile.transform.SetParent (numbers.transform);
-		tile = instantiateTile.transform.GetChild (0).gameObject;
+		tileCanvas = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
+		tileCanvas.transform.SetParent (numbers.transform);
+		tile = tileCanvas.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (1f, -1f);
 		tile.GetComponent<Text> ().text = games [levelToUse - 1] [2].ToString (); 
 		tile.GetComponent<FloatValue> ().tileValue = float.Parse(games [levelToUse - 1] [2].ToString ());
 		tile.GetComponent<SpriteRenderer> ().sortingOrder = -10;
 
-		instantiateTile = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
-		instantiateTile.transform.SetParent (numbers.transform);
-		tile = instantiateTile.transform.GetChild (0).gameObject;
+		tileCanvas = Instantiate(canvas, new Vector2 (0f, 0f), Quaternion.identity);
+		tileCanvas.transform.SetParent (numbers.transform);
+		tile = tileCanvas.transform.GetChild (0).gameObject;
 		tile.transform.localPosition = new Vector2 (-1f, -1f);
 		tile.GetComponent<Text> ().text = games [levelToUse - 1] [3].ToString (); 
 		tile.GetComponent<FloatValue> ().tileValue = float.Parse(games [levelToUse - 1] [3].ToString ());
