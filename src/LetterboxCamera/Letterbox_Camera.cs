@@ -1,7 +1,7 @@
 namespace LetterboxCamera
 {
     /// <summary>
-    /// These enums are declared here but not referenced in the code shown.
+    /// These enums are declared here but not referenced by any script.
     /// </summary>
     public enum Feed
     {
